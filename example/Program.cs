@@ -24,6 +24,7 @@ for (int i = 0; i < background.childCount; i++)
     Console.WriteLine(child.name + " " + child.GetComponent<Text>()?.text);
 }
 
+PowerBarLabel powerLabel = BarField<PowerBarLabel>("powerLabel");
 foreach (string arg in args)
 {
     string[] parts = arg.Split(':');
@@ -39,7 +40,6 @@ foreach (string arg in args)
 
     GameManager.LocalPlayerAsGolfer = parts.Length == 3 ? new PlayerGolfer(swingType) : null;
     bar.SetNormalizedPower(power, label);
-    PowerBarLabel powerLabel = BarField<PowerBarLabel>("powerLabel");
     Console.WriteLine(arg + " -> \"" + powerLabel.text + "\" wrapping " + powerLabel.enableWordWrapping);
 }
 
