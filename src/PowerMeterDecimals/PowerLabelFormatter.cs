@@ -25,7 +25,6 @@ namespace PowerMeterDecimals
         // Guard subtracted before ceiling so values that land a hair above a
         // whole percent through float error stay on that value instead of
         // rounding up past it.
-        private const string TRUE_PERCENT_FORMAT_PLACEHOLDER_UNUSED = null;
         /// <summary>
         /// For example, 0.97f * 100 may come out as 97.00001, which would ceil to 98. Minus the
         /// guard, it ceils to 97.
