@@ -65,13 +65,13 @@ internal static class SwingPowerBarUiPatch
 
     private static void DisableWordWrapping(object label)
     {
-        PropertyInfo ww = label.GetType()
+        PropertyInfo wordWrapProp = label.GetType()
             .GetProperty("enableWordWrapping", BindingFlags.Instance | BindingFlags.Public);
 
-        if (ww == null || ww.PropertyType != typeof(bool)) return;
+        if (wordWrapProp == null || wordWrapProp.PropertyType != typeof(bool)) return;
         // Only written when wrapping is on, since this runs on every power update.
-        if ((bool)ww.GetValue(label, null))
-            ww.SetValue(label, false, null);
+        if ((bool)wordWrapProp.GetValue(label, null))
+            wordWrapProp.SetValue(label, false, null);
     }
 }
 
